@@ -173,6 +173,7 @@ public static class Host
 	{
 		var camera = Make("Main Camera");
 		camera.AddComponent<Camera>();
+		camera.AddComponent<GameOverScript>().GameOver = Make("GameOver", active: false);
 
 		var player = Make("Player", 0, 0, 40);
 		player.tag = "Player";

@@ -169,6 +169,15 @@ public class GameTests
 	}
 
 	[Fact]
+	public void EachHitTakesABarSegmentAndTheNextAfterZeroEndsTheGame()
+	{
+		var events = Play("2", "wait 1000").Split('\n').Where(l => l.StartsWith("sound") || l.Contains(" active ") || l.StartsWith("Died") || l.StartsWith("Player"));
+		Assert.Equal(new[] { "sound gunshot", "Bar1 active False", "sound gunshot", "Bar2 active False", "sound gunshot", "Bar3 active False",
+			"sound gunshot", "Died(Clone) spawned at (0.0, 0.0, 40.0)", "Player destroyed", "GameOver active True" }, events);
+		Assert.Null(GameObject.Find("Player"));
+	}
+
+	[Fact]
 	public void TrafficDrivesToItsWaypointsAndLoopsThem()
 	{
 		Play("2");
