@@ -49,6 +49,8 @@ public class MainMenuScene : MonoBehaviour {
 		{
 			Pivot.transform.Rotate(0,0.5f,0);
 		}
+		if(!isdead && act == Actions.Dog) ForDog();
+		if(!isdead && act == Actions.thief) ForThief();
 	}
 
 	void ForThief()

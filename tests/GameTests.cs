@@ -78,6 +78,22 @@ public class GameTests
 	}
 
 	[Fact]
+	public void MenuSceneShowsAdsAndTheDogCatchesTheThief()
+	{
+		var start = Play("0", "wait 1");
+		Assert.Contains("ad: banner SmartBanner loaded at Bottom\nad: banner shown\n", start);
+		Assert.Contains("ad: interstitial loaded\nad: leadbolt interstitial shown\n", start);
+		Assert.Contains("Thief plays Death\n", start);
+		Assert.Equal(0.5f, Find("Pivot").rotation.y, 3);
+		Assert.Equal(0.2f, Step("Dog"), 3);
+		Assert.Equal(0.1f, Step("Thief"), 3);
+
+		Assert.Contains("Dog plays jump\nThief plays Death\n", Run("wait 400"));
+		Assert.InRange(Vector3.Distance(Find("Dog").position, Find("Thief").position), 13.8f, 14);
+		Assert.Equal(0, Step("Dog") + Step("Thief"));
+	}
+
+	[Fact]
 	public void MenuCameraTurnsAndEasesBetweenItsTwoViews()
 	{
 		Play("0", "wait 100");
