@@ -30,7 +30,7 @@ public class testscene : MonoBehaviour {
 
 		if(GUI.Button(new Rect(50,250,100,100),"Leatbold Ad"))
 		{
-			
+			Ads.ShowLeadboltIntertestial();
 		}
 	
 	}

@@ -203,6 +203,17 @@ public class GameTests
 	}
 
 	[Fact]
+	public void AdTestButtonsShowAnInterstitialOnlyOnceLoaded()
+	{
+		Play("testscene", "tap 100 100");
+		const string banner = "ad: banner SmartBanner loaded at Bottom\nad: banner shown\n";
+		Assert.Equal(banner, Run("tap 100 100"));
+		Assert.Equal("ad: interstitial loaded\n", Run("tap 100 200"));
+		Assert.Equal(banner + "ad: interstitial shown\n", Run("tap 100 100"));
+		Assert.Equal("ad: leadbolt interstitial shown\n", Run("tap 100 300"));
+	}
+
+	[Fact]
 	public void ImageEffectsBlitThroughTheirMaterials()
 	{
 		Assert.Equal("blit source to destination through Sepia\n"
