@@ -310,8 +310,9 @@ public static class Engine
 		foreach (var message in new[] { "FixedUpdate", "Update", "LateUpdate", "OnGUI" })
 			all.ForEach(c => Call(c, message));
 		var camera = Camera.main;
-		if (camera != null)
-			camera.gameObject.components.ToList().ForEach(c => Call(c, "OnRenderImage", new RenderTexture { name = "source" }, new RenderTexture { name = "destination" }));
+		var source = new RenderTexture { name = "source" };
+		var destination = new RenderTexture { name = "destination" };
+		camera?.gameObject.components.ToList().ForEach(c => Call(c, "OnRenderImage", source, destination));
 		foreach (var r in invokes.Where(r => r.due <= Time.time).ToList())
 		{
 			r.due += r.rate;
