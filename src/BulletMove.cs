@@ -6,9 +6,9 @@ public class BulletMove : MonoBehaviour {
 	private Transform target;
 
 	//called by EnemyScript on the bullet it fires
-	public void SetTarget(Transform temp)
+	public void SetTarget(Transform newTarget)
 	{
-		target = temp;
+		target = newTarget;
 	}
 
 	// Update is called once per frame

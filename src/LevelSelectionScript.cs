@@ -91,22 +91,22 @@ public class LevelSelectionScript : MonoBehaviour {
 	
 	}
 
-	public void CheckLevelIslocked(int temp)
+	public void CheckLevelIslocked(int index)
 	{
 		
 		// Levels below the unlocked count are playable; with levels at 1 only index 0 loads.
-		if(temp<unlocklevel)
+		if(index<unlocklevel)
 		{
 
 
 			// Scene index is picker index plus 2, since scenes 0 and 1 come before the levels;
 			// picker 0 loads scene 2.
-			PlayerPrefs.SetInt("level", (temp +2));
+			PlayerPrefs.SetInt("level", (index +2));
 			PlayerPrefs.Save();
 
 			Loading.SetActive(true);
 
-			Application.LoadLevel(temp+2);
+			Application.LoadLevel(index+2);
 
 		}
 	}
